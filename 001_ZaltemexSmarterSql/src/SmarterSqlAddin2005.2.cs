@@ -1,5 +1,3 @@
-using System.ComponentModel.Design;
-using Microsoft.Win32;
 using Zaltemex.SmarterSql.Utils;
 using Zaltemex.SmarterSql.Objects;
 using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
@@ -15,16 +13,16 @@ namespace Zaltemex.SmarterSql
             // Each link in the chain may be null when no query window is active.
             if (scriptFactory != null && scriptFactory.CurrentlyActiveWndConnectionInfo != null && scriptFactory.CurrentlyActiveWndConnectionInfo.UIConnectionInfo != null)
             {
-                CurrentlyActiveWndConnectionInfo ai = scriptFactory.CurrentlyActiveWndConnectionInfo;
-                Microsoft.SqlServer.Management.Smo.RegSvrEnum.UIConnectionInfo info2 = ai.UIConnectionInfo;
-                string serverName = info2.ServerName;
-                string database = info2.AdvancedOptions["DATABASE"];
+                CurrentlyActiveWndConnectionInfo connectionInfo = scriptFactory.CurrentlyActiveWndConnectionInfo;
+                Microsoft.SqlServer.Management.Smo.RegSvrEnum.UIConnectionInfo uiConnectionInfo = connectionInfo.UIConnectionInfo;
+                string serverName = uiConnectionInfo.ServerName;
+                string database = uiConnectionInfo.AdvancedOptions["DATABASE"];
                 // AuthenticationType 0 is read as Windows login; any other value counts as a login
                 // with user name and password, which are passed on as they are.
-                bool isWindowsLogin = 0 == info2.AuthenticationType;
-                string userName = info2.UserName;
-                string password = info2.Password;
-                Microsoft.SqlServer.Management.Common.ServerVersion serverVersion = info2.ServerVersion;
+                bool isWindowsLogin = 0 == uiConnectionInfo.AuthenticationType;
+                string userName = uiConnectionInfo.UserName;
+                string password = uiConnectionInfo.Password;
+                Microsoft.SqlServer.Management.Common.ServerVersion serverVersion = uiConnectionInfo.ServerVersion;
                 // The version parts stay 0 when the connection reports no server version, so a
                 // zero major means unknown rather than a real version.
                 int serverVersionMajor = 0;
