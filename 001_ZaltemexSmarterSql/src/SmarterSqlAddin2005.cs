@@ -63,17 +63,17 @@ namespace Zaltemex.SmarterSql
                 return null;
             }
 
-			return new ActiveConnection
-						   (
-							   serverName,
-							   database,
-							   sspi,
-							   userName,
-							   password,
-							   versionMajor,
-							   versionMinor,
-							   versionBuild
-						   );
+            return new ActiveConnection
+                           (
+                               serverName,
+                               database,
+                               sspi,
+                               userName,
+                               password,
+                               versionMajor,
+                               versionMinor,
+                               versionBuild
+                           );
         }
 
         #endregion
