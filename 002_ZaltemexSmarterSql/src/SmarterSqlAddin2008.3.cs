@@ -1,7 +1,5 @@
 using Microsoft.SqlServer.Management.UI.VSIntegration.Editors;
 using Microsoft.SqlServer.Management.UI.VSIntegration;
-using Microsoft.Win32;
-using System.ComponentModel.Design;
 using Zaltemex.SmarterSql.Utils;
 using Zaltemex.SmarterSql.Objects;
 
@@ -25,13 +23,13 @@ namespace Zaltemex.SmarterSql
             {
                 CurrentlyActiveWndConnectionInfo currentlyActiveWndConnectionInfo = scriptFact.CurrentlyActiveWndConnectionInfo;
                 Microsoft.SqlServer.Management.Smo.RegSvrEnum.UIConnectionInfo uIConnectionInfo = currentlyActiveWndConnectionInfo.UIConnectionInfo;
-                string ServerName = uIConnectionInfo.ServerName;
+                string serverName = uIConnectionInfo.ServerName;
                 // The database comes from the "DATABASE" advanced option rather than a dedicated
                 // property.
-                string name = uIConnectionInfo.AdvancedOptions["DATABASE"];
+                string database = uIConnectionInfo.AdvancedOptions["DATABASE"];
                 // An authentication type of 0 is taken as Windows authentication; any other value
                 // is treated as SQL login, using the user name and password.
-                bool windowsAutentication = (uIConnectionInfo.AuthenticationType == 0);
+                bool windowsAuthentication = (uIConnectionInfo.AuthenticationType == 0);
                 string userName = uIConnectionInfo.UserName;
                 string password = uIConnectionInfo.Password;
                 Microsoft.SqlServer.Management.Common.ServerVersion serverVersion = uIConnectionInfo.ServerVersion;
@@ -46,12 +44,11 @@ namespace Zaltemex.SmarterSql
                     buildVersion = serverVersion.BuildNumber;
                 }
                 // A connection is only built when both server and database names are known.
-                if (ServerName == null || name == null)
+                if (serverName == null || database == null)
                 {
                     return null;
                 }
-                ActiveConnection connection = new ActiveConnection(ServerName, name, windowsAutentication, userName, password, majorVersion, minorVersion, buildVersion);
-                return connection;
+                return new ActiveConnection(serverName, database, windowsAuthentication, userName, password, majorVersion, minorVersion, buildVersion);
             }
             return null;
         }
