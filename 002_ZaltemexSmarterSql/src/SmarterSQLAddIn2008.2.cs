@@ -2,14 +2,8 @@ namespace Zaltemex.SmarterSql
 {
     using System;
     using Microsoft.SqlServer.Management.UI.VSIntegration;
-    using System.ComponentModel.Design;
     using Zaltemex.SmarterSql.Utils;
     using Zaltemex.SmarterSql.Objects;
-
-
-
-
-
 
     /// <summary>
     /// Reads the connection of the active query window for the shared core. Returns null when there
@@ -18,7 +12,6 @@ namespace Zaltemex.SmarterSql
     /// </summary>
     public class SmarterSqlAddin2008 : SmarterSqlAddin
     {
-
         public override ActiveConnection GetConnection()
         {
             try
@@ -26,7 +19,6 @@ namespace Zaltemex.SmarterSql
                 if (ServiceCache.ScriptFactory != null)
                 {
                     Microsoft.SqlServer.Management.UI.VSIntegration.Editors.IScriptFactory factory = ServiceCache.ScriptFactory;
-
 
                     // Both objects are checked because a window can exist without a connection
                     // attached.
@@ -58,12 +50,11 @@ namespace Zaltemex.SmarterSql
                             _build = version.BuildNumber;
                         }
 
-
                         if (_serverName == null || _databaseName == null)
                         {
                             return null;
                         }
-                        
+
                         return new ActiveConnection(_serverName, _databaseName, _ntSecurity, _userName, _password, _major, _minor, _build);
                     }
                 }
@@ -73,10 +64,5 @@ namespace Zaltemex.SmarterSql
             }
             return null;
         }
-
-
-
-
     }
-
 }
