@@ -9,7 +9,7 @@ namespace Zaltemex.SmarterSql
 {
     public class SmarterSqlAddin2008 : SmarterSqlAddin
     {
-        public  override ActiveConnection GetConnection()
+        public override ActiveConnection GetConnection()
         {
             IScriptFactory scriptFactory = ServiceCache.ScriptFactory;
             // Returns null when no query window is active or its connection is not yet known.
